@@ -6,9 +6,6 @@ public class EndShareScript : MonoBehaviour {
 	public int HighestCube;
 	// Use this for initialization
 	void Start () {
-		// The highest value is read once when this object starts, so a later change in GameManager
-		// is not seen here.
-		HighestCube = GM.HighestCube;
 	}
 	
 	// Update is called once per frame
@@ -16,6 +13,8 @@ public class EndShareScript : MonoBehaviour {
 		
 	}
 	void OnMouseDown(){
+		// The highest value is read at each share, so it is the game just ended.
+		HighestCube = GM.HighestCube;
 		// The percentage in the share text is computed from HighestCube: HighestCube-1 below 10,
 		// and 20-HighestCube from 10 upward.
 		if(HighestCube <10){

@@ -406,7 +406,7 @@ public class GameManager : MonoBehaviour {
 		if(Fade_1.activeSelf)
 		{
 			Fade_1.SetActive(false);
-			PM.ClosePayPlane();
+			PM.ClosePayPlane(true);
 		}
 		ClearInfo();
 		AM.Play("sfx_over_1");

@@ -21,6 +21,7 @@ public class ParticleScript : MonoBehaviour {
 		cubecolor5 = new Color32 (254, 179, 155, RandomAcolor());
 		cubecolor6 = new Color32 (254, 58, 143, RandomAcolor());
 		cubecolor7 = new Color32 (229, 196, 175, RandomAcolor());
+		Type ();
 	}
 	
 	// Update is called once per frame
