@@ -350,8 +350,8 @@ namespace UnityEngine
 			values.Clear();
 			file = path;
 			if (path != null && File.Exists(path))
-				foreach (var line in File.ReadAllLines(path))
-					if (line.IndexOf('=') > 0) values[line[..line.IndexOf('=')]] = line[(line.IndexOf('=') + 1)..];
+				foreach (var pair in File.ReadAllLines(path).Select(line => line.Split('=', 2)).Where(pair => pair.Length == 2))
+					values[pair[0]] = pair[1];
 		}
 
 		public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out var v) ? int.Parse(v) : defaultValue;

@@ -67,7 +67,7 @@ public class GameTests : IDisposable
 		Assert.True(scene.Shown("Fade"));
 		Assert.Equal(new[] { 1, 3, 2, 3, 2, 3, 2, 2, 1, 1, 2, 2, 3, 1, 1, 3, 3, 2, 2, 1, 2, 2, 3, 2, 2 }, Board());
 		scene.Tap("Fade");
-		Assert.Equal(5, Enumerable.Range(0, 25).Count(n => GM.CubeArray[n / 5, n % 5].IsSelect));
+		Assert.Equal(5, GM.CubeArray.Cast<CubeScript>().Count(cube => cube.IsSelect));
 		Assert.False(scene.Tap("Fade"));
 		scene.Wait(1);
 		scene.Tap("Fade");
