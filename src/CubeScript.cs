@@ -220,7 +220,7 @@ public class CubeScript : MonoBehaviour {
 			if(type-1>=0){
 				FindObjectOfType<GameManager>().TipsTurnUp.SetSprite((type-1).ToString());
 			}else{
-				FindObjectOfType<GameManager>().TipsTurnDown.SetSprite("0");
+				FindObjectOfType<GameManager>().TipsTurnUp.SetSprite("0");
 			}
 			if(type-2>=0){
 				FindObjectOfType<GameManager>().TipsTurnDown.SetSprite((type-2).ToString());
