@@ -49,7 +49,7 @@ public class CubeScript : MonoBehaviour {
 	/// </summary>
 	void Start () {
 		if(type == 0){
-			GetType();
+			RandomType();
 		}else{
 			ShowCube();
 		}
@@ -115,7 +115,7 @@ public class CubeScript : MonoBehaviour {
 		}
 		return new Vector3(x,y,0);
 	}
-	void GetType () {
+	void RandomType () {
 		type = GetRangeNumber();
 		ShowCube();
 	}
