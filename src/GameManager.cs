@@ -99,7 +99,7 @@ public class GameManager : MonoBehaviour {
 		Text.SetSprite ("合并");
 		HighestCube = 3;
 		Score.text = SSWPrefs.GetString ("score", "0");
-		DianomdsInit ();
+		DiamondsInit ();
 		
 			
 		
@@ -590,7 +590,7 @@ public class GameManager : MonoBehaviour {
 			PM.ShowStore();
 		}
 
-		DianomdsInit ();
+		DiamondsInit ();
 		Invoke("CheckOver",0.5f);
 	
 	}
@@ -701,7 +701,7 @@ public class GameManager : MonoBehaviour {
 			SSWPrefs.SetInt ("Diamonds", SSWPrefs.GetInt ("Diamonds") - 10);
 		}
 
-		DianomdsInit ();
+		DiamondsInit ();
 		TipsClose ();
 		Invoke("CheckOver",0.5f);
 
@@ -744,7 +744,7 @@ public class GameManager : MonoBehaviour {
 
 
 
-		DianomdsInit ();
+		DiamondsInit ();
 		TipsClose ();
 		Invoke("CheckOver",0.5f);
 		
@@ -771,7 +771,7 @@ public class GameManager : MonoBehaviour {
 
 	}
 
-	public void DianomdsInit()
+	public void DiamondsInit()
 	{
 		Diamonds.text = SSWPrefs.GetInt("Diamonds").ToString();
 		Tips_Num.text = SSWPrefs.GetInt("Tips_Num").ToString();

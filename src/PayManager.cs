@@ -116,7 +116,7 @@ public class PayManager : MonoBehaviour {
 		SSWPrefs.SetInt ("Diamonds", SSWPrefs.GetInt ("Diamonds") + 55);
 		DiamondsInit ();
 		if (GM.gameObject.activeSelf) {
-			GM.DianomdsInit();
+			GM.DiamondsInit();
 		}
 	}
 	
@@ -125,7 +125,7 @@ public class PayManager : MonoBehaviour {
 		SSWPrefs.SetInt ("Diamonds", SSWPrefs.GetInt ("Diamonds")+120);
 		DiamondsInit();
 		if (GM.gameObject.activeSelf) {
-			GM.DianomdsInit();
+			GM.DiamondsInit();
 		}
 	}
 	
@@ -133,7 +133,7 @@ public class PayManager : MonoBehaviour {
 		SSWPrefs.SetInt ("Diamonds", SSWPrefs.GetInt ("Diamonds") + 220);
 		DiamondsInit();
 		if (GM.gameObject.activeSelf) {
-			GM.DianomdsInit();
+			GM.DiamondsInit();
 		}
 	}
 	
@@ -141,7 +141,7 @@ public class PayManager : MonoBehaviour {
 		SSWPrefs.SetInt ("Diamonds", SSWPrefs.GetInt ("Diamonds") + 400);
 		DiamondsInit();
 		if (GM.gameObject.activeSelf) {
-			GM.DianomdsInit();
+			GM.DiamondsInit();
 		}
 	}
     void  BuyGifts_NewPlayer()
@@ -153,7 +153,7 @@ public class PayManager : MonoBehaviour {
 		DiamondsInit ();
 		ClosePayPlane ();
 		if (GM.gameObject.activeSelf) {
-			GM.DianomdsInit();
+			GM.DiamondsInit();
 		}
 	}
     //获得首次礼包
@@ -166,7 +166,7 @@ public class PayManager : MonoBehaviour {
 		DiamondsInit ();
 		ClosePayPlane ();
 		if (GM.gameObject.activeSelf) {
-			GM.DianomdsInit();
+			GM.DiamondsInit();
 		}
     }
 	public void GetGifts_Next(){
@@ -176,7 +176,7 @@ public class PayManager : MonoBehaviour {
 		DiamondsInit ();
 		ClosePayPlane ();
 		if (GM.gameObject.activeSelf) {
-			GM.DianomdsInit();
+			GM.DiamondsInit();
 		}
 		if (GM.Fade.activeSelf){
 			GM.Fade.SetActive(false);
