@@ -278,27 +278,26 @@ public class CubeScript : MonoBehaviour {
 	/// nothing.
 	/// </summary>
 	public void Com (int Style) {
-		Vector3 size20 = new Vector3(1.0f,0.3f,0);
 		Vector3 size3 = new Vector3(0.33f,0.33f,0);
 		Vector3 size5 = new Vector3(0.5f,0.5f,0);
 		Vector3 size66 = new Vector3(0.66f,0.66f,0);
 		Vector3 size9 = new Vector3(0.9f,0.9f,0);
 
-		Vector3 size30 = new Vector3(-0.33f,0.33f,0);
-		Vector3 size31 = new Vector3(0f,0.33f,0);
-		Vector3 size32 = new Vector3(0.33f,0.33f,0);
+		Vector3 thirdTopLeft = new Vector3(-0.33f,0.33f,0);
+		Vector3 thirdTop = new Vector3(0f,0.33f,0);
+		Vector3 thirdTopRight = new Vector3(0.33f,0.33f,0);
 
-		Vector3 size400 = new Vector3(-0.33f,0f,0);
-		Vector3 size401 = new Vector3(0.33f,0f,0);
+		Vector3 thirdLeft = new Vector3(-0.33f,0f,0);
+		Vector3 thirdRight = new Vector3(0.33f,0f,0);
 
-		Vector3 size500 = new Vector3(-0.33f,-0.33f,0);
-		Vector3 size501 = new Vector3(0f,-0.33f,0);
-		Vector3 size502 = new Vector3(0.33f,-0.33f,0);
+		Vector3 thirdBottomLeft = new Vector3(-0.33f,-0.33f,0);
+		Vector3 thirdBottom = new Vector3(0f,-0.33f,0);
+		Vector3 thirdBottomRight = new Vector3(0.33f,-0.33f,0);
 
-		Vector3 size50000 = new Vector3(-0.25f,0.25f,0);
-		Vector3 size50003 = new Vector3(0.25f,0.25f,0);
-		Vector3 size50005 = new Vector3(-0.25f,-0.25f,0);
-		Vector3 size50008 = new Vector3(0.25f,-0.25f,0);
+		Vector3 halfTopLeft = new Vector3(-0.25f,0.25f,0);
+		Vector3 halfTopRight = new Vector3(0.25f,0.25f,0);
+		Vector3 halfBottomLeft = new Vector3(-0.25f,-0.25f,0);
+		Vector3 halfBottomRight = new Vector3(0.25f,-0.25f,0);
 
 		switch (Style) {
 		case 4:
@@ -346,13 +345,13 @@ public class CubeScript : MonoBehaviour {
 			ComAnomated4.gameObject.SetActive (true);
 
 			ComAnomated1.gameObject.GetComponent<tk2dSprite> ().scale = size9;
-			ComAnomated1.transform.localPosition = size31;
+			ComAnomated1.transform.localPosition = thirdTop;
 
 			ComAnomated2.gameObject.GetComponent<tk2dSprite> ().scale = size9;
 			ComAnomated2.transform.localPosition = Vector3.zero;
 
 			ComAnomated3.gameObject.GetComponent<tk2dSprite> ().scale = size9;
-			ComAnomated3.transform.localPosition = size501;
+			ComAnomated3.transform.localPosition = thirdBottom;
 
 			ComAnomated4.gameObject.GetComponent<tk2dSprite> ().scale = size9;
 			ComAnomated4.transform.localPosition = Vector3.zero;
@@ -387,16 +386,16 @@ public class CubeScript : MonoBehaviour {
 			ComAnomated4.gameObject.SetActive (true);
 
 			ComAnomated1.gameObject.GetComponent<tk2dSprite> ().scale = size5;
-			ComAnomated1.transform.localPosition = size50000;
+			ComAnomated1.transform.localPosition = halfTopLeft;
 
 			ComAnomated2.gameObject.GetComponent<tk2dSprite> ().scale = size5;
-			ComAnomated2.transform.localPosition = size50003;
+			ComAnomated2.transform.localPosition = halfTopRight;
 
 			ComAnomated3.gameObject.GetComponent<tk2dSprite> ().scale = size5;
-			ComAnomated3.transform.localPosition = size50005;
+			ComAnomated3.transform.localPosition = halfBottomLeft;
 
 			ComAnomated4.gameObject.GetComponent<tk2dSprite> ().scale = size5;
-			ComAnomated4.transform.localPosition = size50008;
+			ComAnomated4.transform.localPosition = halfBottomRight;
 
 			ComAnomated1.Play("com2-0");
 			ComAnomated2.Play("com2-3");
@@ -410,16 +409,16 @@ public class CubeScript : MonoBehaviour {
 			ComAnomated4.gameObject.SetActive (true);
 
 			ComAnomated1.gameObject.GetComponent<tk2dSprite> ().scale = size5;
-			ComAnomated1.transform.localPosition = size50000;
+			ComAnomated1.transform.localPosition = halfTopLeft;
 
 			ComAnomated2.gameObject.GetComponent<tk2dSprite> ().scale = size5;
-			ComAnomated2.transform.localPosition = size50003;
+			ComAnomated2.transform.localPosition = halfTopRight;
 
 			ComAnomated3.gameObject.GetComponent<tk2dSprite> ().scale = size5;
-			ComAnomated3.transform.localPosition = size50005;
+			ComAnomated3.transform.localPosition = halfBottomLeft;
 
 			ComAnomated4.gameObject.GetComponent<tk2dSprite> ().scale = size5;
-			ComAnomated4.transform.localPosition = size50008;
+			ComAnomated4.transform.localPosition = halfBottomRight;
 
 			ComAnomated1.Play("com3-0");
 			ComAnomated2.Play("com3-3");
@@ -437,28 +436,28 @@ public class CubeScript : MonoBehaviour {
 			ComAnomated8.gameObject.SetActive (true);
 
 			ComAnomated1.gameObject.GetComponent<tk2dSprite> ().scale = size5;
-			ComAnomated1.transform.localPosition = size50000;
+			ComAnomated1.transform.localPosition = halfTopLeft;
 
 			ComAnomated2.gameObject.GetComponent<tk2dSprite> ().scale = size5;
-			ComAnomated2.transform.localPosition = size50003;
+			ComAnomated2.transform.localPosition = halfTopRight;
 
 			ComAnomated3.gameObject.GetComponent<tk2dSprite> ().scale = size5;
-			ComAnomated3.transform.localPosition = size50005;
+			ComAnomated3.transform.localPosition = halfBottomLeft;
 
 			ComAnomated4.gameObject.GetComponent<tk2dSprite> ().scale = size5;
-			ComAnomated4.transform.localPosition = size50008;
+			ComAnomated4.transform.localPosition = halfBottomRight;
 
 			ComAnomated5.gameObject.GetComponent<tk2dSprite> ().scale = size5;
-			ComAnomated5.transform.localPosition = size50000;
+			ComAnomated5.transform.localPosition = halfTopLeft;
 
 			ComAnomated6.gameObject.GetComponent<tk2dSprite> ().scale = size5;
-			ComAnomated6.transform.localPosition = size50003;
+			ComAnomated6.transform.localPosition = halfTopRight;
 
 			ComAnomated7.gameObject.GetComponent<tk2dSprite> ().scale = size5;
-			ComAnomated7.transform.localPosition = size50005;
+			ComAnomated7.transform.localPosition = halfBottomLeft;
 
 			ComAnomated8.gameObject.GetComponent<tk2dSprite> ().scale = size5;
-			ComAnomated8.transform.localPosition = size50008;
+			ComAnomated8.transform.localPosition = halfBottomRight;
 
 			ComAnomated1.Play("com2-0");
 			ComAnomated2.Play("com2-1");
@@ -481,31 +480,31 @@ public class CubeScript : MonoBehaviour {
 			ComAnomated9.gameObject.SetActive (true);
 
 			ComAnomated1.gameObject.GetComponent<tk2dSprite> ().scale = size3;
-			ComAnomated1.transform.localPosition = size30;
+			ComAnomated1.transform.localPosition = thirdTopLeft;
 
 			ComAnomated2.gameObject.GetComponent<tk2dSprite> ().scale = size3;
-			ComAnomated2.transform.localPosition = size31;
+			ComAnomated2.transform.localPosition = thirdTop;
 
 			ComAnomated3.gameObject.GetComponent<tk2dSprite> ().scale = size3;
-			ComAnomated3.transform.localPosition = size32;
+			ComAnomated3.transform.localPosition = thirdTopRight;
 
 			ComAnomated4.gameObject.GetComponent<tk2dSprite> ().scale = size3;
-			ComAnomated4.transform.localPosition = size400;
+			ComAnomated4.transform.localPosition = thirdLeft;
 
 			ComAnomated5.gameObject.GetComponent<tk2dSprite> ().scale = size3;
 			ComAnomated5.transform.localPosition = Vector3.zero;
 
 			ComAnomated6.gameObject.GetComponent<tk2dSprite> ().scale = size3;
-			ComAnomated6.transform.localPosition = size401;
+			ComAnomated6.transform.localPosition = thirdRight;
 
 			ComAnomated7.gameObject.GetComponent<tk2dSprite> ().scale = size3;
-			ComAnomated7.transform.localPosition = size500;
+			ComAnomated7.transform.localPosition = thirdBottomLeft;
 
 			ComAnomated8.gameObject.GetComponent<tk2dSprite> ().scale = size3;
-			ComAnomated8.transform.localPosition = size501;
+			ComAnomated8.transform.localPosition = thirdBottom;
 
 			ComAnomated9.gameObject.GetComponent<tk2dSprite> ().scale = size3;
-			ComAnomated9.transform.localPosition = size502;
+			ComAnomated9.transform.localPosition = thirdBottomRight;
 
 			ComAnomated1.Play("com2-0");
 			ComAnomated2.Play("com2-1");
