@@ -14,14 +14,14 @@ public class ParticleScript : MonoBehaviour {
 	// Use this for initialization
 	void  Start () {
 		//初始化方块颜色
-		cubecolor1 = new Color32 (217, 19, 140, RandomAcolor());
-		cubecolor2 = new Color32 (231, 51, 159, RandomAcolor());
-		cubecolor3 = new Color32 (254, 110, 164, RandomAcolor());
-		cubecolor4 = new Color32 (254, 158, 164, RandomAcolor());
-		cubecolor5 = new Color32 (254, 179, 155, RandomAcolor());
-		cubecolor6 = new Color32 (254, 58, 143, RandomAcolor());
-		cubecolor7 = new Color32 (229, 196, 175, RandomAcolor());
-		Type ();
+		cubecolor1 = new Color32 (217, 19, 140, RandomAlpha());
+		cubecolor2 = new Color32 (231, 51, 159, RandomAlpha());
+		cubecolor3 = new Color32 (254, 110, 164, RandomAlpha());
+		cubecolor4 = new Color32 (254, 158, 164, RandomAlpha());
+		cubecolor5 = new Color32 (254, 179, 155, RandomAlpha());
+		cubecolor6 = new Color32 (254, 58, 143, RandomAlpha());
+		cubecolor7 = new Color32 (229, 196, 175, RandomAlpha());
+		RandomColor ();
 	}
 	
 	// Update is called once per frame
@@ -29,7 +29,7 @@ public class ParticleScript : MonoBehaviour {
 	
 	}
 
-	void Type(){
+	void RandomColor(){
 		type = UnityEngine.Random.Range (1, 8);//随机选撞击颜色
 		switch (type) {
 		case 1:
@@ -57,9 +57,7 @@ public class ParticleScript : MonoBehaviour {
 	}
 
 
-	private byte RandomAcolor(){
-		int a = UnityEngine.Random.Range (100, 200);
-		byte b = Convert.ToByte (a);
-		return b;
+	private byte RandomAlpha(){
+		return Convert.ToByte (UnityEngine.Random.Range (100, 200));
 	}
 }
