@@ -89,7 +89,7 @@ public class PayManager : MonoBehaviour {
 	}
 
 	void  DiamondsInit(){
-		Diamonds.text = SSWPrefs.GetInt ("Diamonds").ToString()+"";
+		Diamonds.text = SSWPrefs.GetInt ("Diamonds").ToString();
 	}
 	//支付
 	void  Buy_1(){
